@@ -101,6 +101,7 @@ public class Engine: MonoBehaviour{
 			creamAniName = "creamAni" + id;
 			MyPool.getInst ().createCreamAniPoolPrefab (creamAniName);
 			beltOut.iceCream.init (creamAniName);
+			createMakeAni ();
 			runStart ();
 		}
 	}

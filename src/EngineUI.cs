@@ -54,6 +54,7 @@ public class EngineUI : MonoBehaviour {
             if(canlockTr)
                 Destroy(canlockTr.gameObject);
             upBtnTr.gameObject.SetActive(true);
+            upBtnTr.GetComponentInChildren<OneUpUI>().initUI(info.id, info.lv, BeltUpType.beltSpeed, this);
             
             // Listeners are added, never removed, so calling initUI twice on the same panel stacks
             // duplicate handlers.
@@ -185,6 +186,7 @@ public class EngineUI : MonoBehaviour {
         return price;
     }
 	public void updateUI() {
+        upBtnTr.GetComponentInChildren<OneUpUI>().updateUI(info.lv);
         updateAdsBtn();
     }
 

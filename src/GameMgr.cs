@@ -321,6 +321,11 @@ public class GameMgr:MonoBehaviour
 		// needExp counts down toward zero; reaching 0 makes the level-up available.
 		needExp += num;
 		needExp = needExp<0?0:needExp;
+		// Filling the level levels up and offers 60 seconds of the top line's output as a reward.
+		if (upGradeLevel ())
+		{
+			GameUIMgr.getInst ().openTip (TipType.lvUpTip, (state) => {}, 60);
+		}
 	}
 
 	/// <summary>
@@ -566,6 +571,7 @@ public class GameMgr:MonoBehaviour
 		EngineInfo info = new EngineInfo();
 		info.id = id;
 		info.state = 0;
+		info.lv = 1;
 		info.unlockAdsNum = 0;
 		// Throws on a duplicate id. New engines start in state 0.
 		engineDic.Add(id,info);

@@ -1,0 +1,7 @@
+public enum BeltUpType
+{
+	belt,
+	beltSpeed,
+	productivity,
+	earn
+}

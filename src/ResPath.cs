@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public static class ResPath
+{
+	public static string ResBaseUrl
+	{
+		get{return "file://" + Application.streamingAssetsPath + "/";}
+	}
+
+	public const string PlatformUrl = "Android/";
+}

@@ -1,0 +1,5 @@
+public enum ScreenType
+{
+	Screen_Phone,
+	Screen_Pad
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SecretUI : MonoBehaviour
+{
+	public void showStart(CommonWorkFlow.Callback onClose) { }
+}

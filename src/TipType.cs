@@ -1,0 +1,10 @@
+public enum TipType
+{
+	virusAccelerate,
+	productivityAccelerate,
+	mysteriousGift,
+	superAccelerate,
+	eventStatueTip,
+	offLineTip,
+	lvUpTip
+}

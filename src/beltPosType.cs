@@ -1,0 +1,6 @@
+public enum beltPosType
+{
+	beltOne,
+	beltTwo,
+	beltThree
+}

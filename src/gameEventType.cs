@@ -1,0 +1,15 @@
+/// <summary>
+/// Event kinds. The numbers 1 to 5 name the event items ("buff" + number) and their icons
+/// (bouns_01 to bouns_05); NONE is BeltItemEvent's spelling of none.
+/// </summary>
+public enum gameEventType
+{
+	none = 0,
+	NONE = 0,
+	virusAccelerate = 1,
+	productivityAccelerate = 2,
+	mysteriousGift = 3,
+	superAccelerate = 4,
+	mysteriousStatue = 5,
+	ads
+}
