@@ -32,7 +32,7 @@ namespace UnityEngine
 			roots.Clear(); live.Clear(); starts.Clear(); coroutines.Clear(); destroyQueue.Clear(); bodies.Clear();
 			prefabs.Clear(); activeScene = ""; pendingScene = null; errors = 0;
 			Time.now = 0; Time.timeScale = 1; Time.frameCount = 0; Random.rng = new System.Random(1);
-			PlayerPrefs.DeleteAll(); Input.reset(); Physics2D.contacts.Clear(); onFrame = null;
+			PlayerPrefs.DeleteAll(); Input.reset(); Physics2D.contacts.Clear();
 			foreach (Action a in resetHooks) a();
 		}
 		public static List<Action> resetHooks = new List<Action>();
