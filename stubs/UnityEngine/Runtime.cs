@@ -125,11 +125,12 @@ namespace UnityEngine
 
 	public class AudioSource : Component
 	{
-		public float pitch = 1f;
+		float _pitch = 1f;
+		public float pitch { get { return _pitch; } set { _pitch = value; Debug.Log("AudioSource '" + name + "' pitch " + value.ToString("0.00")); } }
 		public float length = 1f;
 		public bool loop;
 		double startedAt = double.MinValue;
-		public void Play() { startedAt = Time.now; Debug.Log("AudioSource '" + name + "' plays at pitch " + pitch.ToString("0.00")); }
+		public void Play() { startedAt = Time.now; Debug.Log("AudioSource '" + name + "' plays"); }
 		public void Stop() { startedAt = double.MinValue; Debug.Log("AudioSource '" + name + "' stopped"); }
 		public bool isPlaying { get { return gameObject.live && (loop ? startedAt != double.MinValue : Time.now - startedAt < length / pitch); } }
 	}
