@@ -11,7 +11,7 @@ public class LineTests
 		Assert.Equal("game", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
 		GameDataMgr data = GameDataMgr.getInst();
 		Assert.Equal("Collect", data.getLanguageTxt(8));
-		Assert.Equal(12, data.levelData.allData.Count);
+		Assert.Equal(100, data.levelData.allData.Count);
 		Assert.Equal("K", data.unitData.getConfigByIndex(1));
 		Assert.True(Play.line(1).isUnlock());
 		Assert.False(Play.line(2).isUnlock());

@@ -20,6 +20,13 @@ public static class Play
 			Directory.CreateDirectory(Application.persistentDataPath);
 			new BinarySaver().SerializeObject(saved, Path.Combine(Application.persistentDataPath, "AAAA"));
 		}
+		restart(seconds);
+	}
+
+	/// <summary>Starts again on the same save folder.</summary>
+	public static void restart(float seconds = 0.5f)
+	{
+		Player.Reset();
 		Player.LoadScene("loading");
 		Player.Run(seconds);
 	}
