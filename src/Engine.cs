@@ -381,7 +381,8 @@ public class Engine: MonoBehaviour{
 			me.transform.position = pos;
 			me.transform.eulerAngles = new Vector3(0, 0, 0);
 			me.setEngine(this);
-			beltIn.addItemMechanism(me);
+			me.postype = beltPosType.beltTwo; // sold past x < 0, like the goods of beltOut
+			beltOut.addItemMechanism(me);
 			return me;
 		} else {
 			return null;
