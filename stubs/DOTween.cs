@@ -100,7 +100,7 @@ namespace DG.Tweening
 			{
 				hooked = true;
 				Player.onFrame += tick;
-				Player.resetHooks.Add(() => { active.Clear(); Player.onFrame += tick; });
+				Player.resetHooks.Add(() => active.Clear());
 			}
 			active.Add(t);
 			return t;
