@@ -1,4 +1,4 @@
-// Stand-in for the game's Unity scenes (loading, game) and prefabs: only the objects, components and inspector fields the scripts look up or bind, with blank art.
+// Stand-in for the game's Unity scenes (loading, game) and prefabs, the event bar, the VIP parts and the consent panel among them: only the objects, components and inspector fields the scripts look up or bind, with blank art.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using PathologicalGames;
@@ -18,6 +18,8 @@ public static class GameScenes
 		p["Prefabs/UI/lock"] = lockPanel;
 		p["Prefabs/UI/canLock"] = canLockPanel;
 		p["Prefabs/UI/flyGold"] = flyGold;
+		p["Prefabs/UI/buffItem"] = buffItem;
+		p["Prefabs/UI/secretUI"] = secretUI;
 		p["Prefabs/UI/touchEffect"] = () => root("touchEffect");
 		// The rating, settings and language panels' own scripts are not in the project: blank panels.
 		foreach (string panel in new[] { "EvaluatePanel", "setUI", "languagePanelUI" }) p["Prefabs/UI/" + panel] = () => root("panel");
@@ -58,9 +60,9 @@ public static class GameScenes
 		GameObject canvas = root("Canvas");
 		GameUIMgr ui = add<GameUIMgr>(canvas);
 		ui.tipUI = tipUI(canvas);
-		ui.eventUI = EventScene.eventUI(canvas);
+		ui.eventUI = eventUI(canvas);
 		ui.beltLevelUpUI = beltLevelUpUI(canvas);
-		ui.subscriptionUI = VipScene.subscriptionUI(canvas);
+		ui.subscriptionUI = subscriptionUI(canvas);
 		GameObject guide = child(canvas, "guide");
 		ui.guide = add<Guide>(guide);
 		ui.guide.pointer = inactiveChild(guide, "pointer").transform;
@@ -241,6 +243,44 @@ public static class GameScenes
 		GameObject g = root("makeMachine");
 		animator(g, 0.5f, "makeMachine_1", "makeMachine_1daiji");
 		add<MyAnimationEvent>(g);
+		return g;
+	}
+
+	static EventUI eventUI(GameObject canvas)
+	{
+		GameObject g = child(canvas, "eventUI");
+		EventUI ui = add<EventUI>(g);
+		ui.eventBar = button(g, "eventBar");
+		text(ui.eventBar.gameObject, "Text", "event");
+		ui.eventBar.gameObject.SetActive(false);
+		return ui;
+	}
+
+	static GameObject buffItem()
+	{
+		GameObject g = root("buffItem");
+		text(g, "timeTxt");
+		image(g, "bar");
+		image(g, "timeIcon");
+		add<BuffItem>(g);
+		return g;
+	}
+
+	static SubscriptionUI subscriptionUI(GameObject canvas)
+	{
+		GameObject g = child(canvas, "subscriptionUI");
+		SubscriptionUI ui = add<SubscriptionUI>(g);
+		ui.vipBtn = button(g, "vipBtn", "Text");
+		ui.panel = inactiveChild(g, "panel");
+		ui.subscribeBtn = button(ui.panel, "subscribeBtn", "Text");
+		ui.closeBtn = button(ui.panel, "closeBtn");
+		return ui;
+	}
+
+	static GameObject secretUI()
+	{
+		GameObject g = root("secretUI");
+		add<SecretUI>(g).agreeBtn = button(g, "agreeBtn", "Text");
 		return g;
 	}
 }
