@@ -72,4 +72,17 @@ public class LineTests
 		Assert.Equal("1,234,567,890", g.getUnitSpaceString(1234567890, 5));
 		Assert.Equal("1,234,567,890,123M", g.getUnitSpaceString(new BigInteger("1234567890123456789", 10), 5));
 	}
+
+	[Fact]
+	public void makeAnimationSwitchesToIdleAtItsAddedEvent()
+	{
+		Play.start();
+		Engine line = Play.line(1);
+		Animator ani = line.beltIn.GetComponentInChildren<MyAnimationEvent>().GetComponent<Animator>();
+		ani.GetComponent<MyAnimationEvent>().addAniEvent();
+		line.playMakeAni();
+		Assert.Equal("makeMachine_1", ani.GetCurrentAnimatorClipInfo(0)[0].clip.name);
+		Player.Run(0.1f);
+		Assert.Equal("makeMachine_1daiji", ani.GetCurrentAnimatorClipInfo(0)[0].clip.name);
+	}
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
 
 		public static int Main(string[] args)
 		{
-			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture;
 			string scene = "loading";
 			foreach (string a in args)
 			{

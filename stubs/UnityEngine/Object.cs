@@ -139,7 +139,6 @@ namespace UnityEngine
 			return Player.startCoroutine(this, (IEnumerator)m.Invoke(this, null), methodName);
 		}
 		public void StopCoroutine(string methodName) { Player.stopCoroutines(this, methodName); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
 		public void StopAllCoroutines() { Player.stopCoroutines(this, null); }
 	}
 

@@ -281,7 +281,6 @@ namespace UnityEngine
 			Transform st = src.transform, t = go.transform;
 			map[st] = t;
 			t.localPosition = st.localPosition; t.localScale = st.localScale; t.localRotation = st.localRotation;
-			((RectTransform)t).sizeDelta = ((RectTransform)st).sizeDelta;
 			foreach (Component c in src.components)
 			{
 				if (c is Transform) continue;

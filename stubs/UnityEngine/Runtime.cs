@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
 		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogError(object message) { Player.errors++; Console.WriteLine("Error: " + message); }
 	}
 
 	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
@@ -76,14 +75,13 @@ namespace UnityEngine
 	{
 		public static Vector3 mousePosition;
 		static bool held;
-		static int downFrame = -1, upFrame = -1;
+		static int downFrame = -1;
 		public static bool GetMouseButton(int button) { return button == 0 && held; }
 		public static bool GetMouseButtonDown(int button) { return button == 0 && downFrame == Time.frameCount; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && upFrame == Time.frameCount; }
 		public static void press(float x, float y) { mousePosition = new Vector3(x, y, 0); held = true; downFrame = Time.frameCount + 1; }
 		public static void move(float x, float y) { mousePosition = new Vector3(x, y, 0); }
-		public static void release() { held = false; upFrame = Time.frameCount + 1; }
-		internal static void reset() { held = false; downFrame = upFrame = -1; mousePosition = Vector3.zero; }
+		public static void release() { held = false; }
+		internal static void reset() { held = false; downFrame = -1; mousePosition = Vector3.zero; }
 	}
 
 	public class Shader : Object
