@@ -43,7 +43,7 @@ namespace PathologicalGames
 		public string poolName = "";
 		public List<PrefabPool> _perPrefabPoolOptions = new List<PrefabPool>();
 		List<PrefabPool> prefabPools = new List<PrefabPool>();
-		HashSet<Transform> spawned = new HashSet<Transform>();
+		Dictionary<Transform, PrefabPool> spawned = new Dictionary<Transform, PrefabPool>();
 
 		void Awake() { PoolManager.Pools.add(this); }
 
@@ -69,7 +69,7 @@ namespace PathologicalGames
 			else { inst = Instantiate(prefab, transform); inst.gameObject.SetActive(false); }
 			inst.position = pos;
 			inst.rotation = rot;
-			spawned.Add(inst);
+			spawned[inst] = pool;
 			inst.gameObject.SetActive(true);
 			inst.SendMessage("OnSpawned", this);
 			ParticleSystem ps = inst.GetComponent<ParticleSystem>();
@@ -84,11 +84,11 @@ namespace PathologicalGames
 
 		public void Despawn(Transform inst)
 		{
-			if (!spawned.Remove(inst)) return;
+			if (!spawned.Remove(inst, out PrefabPool pool)) return;
 			inst.SendMessage("OnDespawned", this);
 			inst.gameObject.SetActive(false);
 			inst.SetParent(transform, false);
-			find(inst.name.Replace("(Clone)", "")).despawned.Add(inst);
+			pool.despawned.Add(inst);
 		}
 		public void Despawn(Transform inst, float seconds) { StartCoroutine(despawnLater(inst, seconds)); }
 
@@ -100,7 +100,7 @@ namespace PathologicalGames
 
 		IEnumerator despawnWhen(Transform inst, System.Func<bool> finished)
 		{
-			while (spawned.Contains(inst) && !finished()) yield return null;
+			while (spawned.ContainsKey(inst) && !finished()) yield return null;
 			Despawn(inst);
 		}
 	}

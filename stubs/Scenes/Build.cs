@@ -52,12 +52,13 @@ public static class Build
 		add<Image>(g);
 		foreach (string c in children)
 		{
+			int slash = c.LastIndexOf('/');
+			string leaf = c.Substring(slash + 1);
 			GameObject at = g;
-			string leaf = c;
-			if (c.Contains("/"))
+			if (slash > 0)
 			{
-				at = g.transform.Find(c.Substring(0, c.LastIndexOf('/'))) == null ? child(g, c.Substring(0, c.LastIndexOf('/'))) : g.transform.Find(c.Substring(0, c.LastIndexOf('/'))).gameObject;
-				leaf = c.Substring(c.LastIndexOf('/') + 1);
+				Transform found = g.transform.Find(c.Substring(0, slash));
+				at = found != null ? found.gameObject : child(g, c.Substring(0, slash));
 			}
 			if (leaf == "Text" || leaf.EndsWith("Txt")) text(at, leaf);
 			else image(at, leaf);

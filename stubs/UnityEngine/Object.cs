@@ -39,7 +39,6 @@ namespace UnityEngine
 		internal List<Component> components = new List<Component>();
 		internal bool active = true, live, prefab, dontDestroy;
 		public int layer;
-		public string tag = "Untagged";
 		public Transform transform { get; private set; }
 
 		public GameObject(string name = "GameObject")
@@ -86,7 +85,6 @@ namespace UnityEngine
 		public GameObject gameObject { get { return _gameObject; } internal set { _gameObject = value; } }
 		public Transform transform { get { return _gameObject.transform; } }
 		public override string name { get { return _gameObject.name; } set { _gameObject.name = value; } }
-		public string tag { get { return _gameObject.tag; } }
 		public T GetComponent<T>() { return _gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)

@@ -40,7 +40,7 @@ namespace UnityEngine
 
 		internal static void step()
 		{
-			List<BoxCollider2D> boxes = new List<BoxCollider2D>(), moving = new List<BoxCollider2D>();
+			List<BoxCollider2D> still = new List<BoxCollider2D>(), moving = new List<BoxCollider2D>();
 			foreach (Component c in Player.bodies.ToArray())
 			{
 				if (c.destroyed) continue;
@@ -48,23 +48,28 @@ namespace UnityEngine
 					rb.transform.position += (Vector3)(rb.velocity * Player.step);
 				else if (c is BoxCollider2D box && box.inWorld(out Rigidbody2D body))
 				{
-					boxes.Add(box);
 					if (body != null) moving.Add(box);
+					else still.Add(box);
 				}
 			}
 			HashSet<(BoxCollider2D, BoxCollider2D)> now = new HashSet<(BoxCollider2D, BoxCollider2D)>();
-			foreach (BoxCollider2D a in moving)
-				foreach (BoxCollider2D b in boxes)
-				{
-					if (a == b || a.gameObject == b.gameObject) continue;
-					if (moving.Contains(b) && a.GetHashCode() > b.GetHashCode()) continue;
-					if (a.overlaps(b)) now.Add((a, b));
-				}
+			// Each moving box against the still boxes and the moving boxes after it, so a pair is seen once.
+			for (int i = 0; i < moving.Count; i++)
+			{
+				BoxCollider2D a = moving[i];
+				for (int j = i + 1; j < moving.Count; j++) touch(a, moving[j], now);
+				foreach (BoxCollider2D b in still) touch(a, b, now);
+			}
 			foreach ((BoxCollider2D a, BoxCollider2D b) in now)
 				if (!contacts.Contains((a, b))) notify(a, b, "OnCollisionEnter2D");
 			foreach ((BoxCollider2D a, BoxCollider2D b) in contacts)
 				if (!now.Contains((a, b))) notify(a, b, "OnCollisionExit2D");
 			contacts = now;
+		}
+
+		static void touch(BoxCollider2D a, BoxCollider2D b, HashSet<(BoxCollider2D, BoxCollider2D)> now)
+		{
+			if (a.gameObject != b.gameObject && a.overlaps(b)) now.Add((a, b));
 		}
 
 		static void notify(BoxCollider2D a, BoxCollider2D b, string message)

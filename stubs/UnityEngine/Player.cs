@@ -276,7 +276,6 @@ namespace UnityEngine
 			go.live = false;
 			go.active = src.active;
 			go.layer = src.layer;
-			go.tag = src.tag;
 			map[src] = go;
 			Transform st = src.transform, t = go.transform;
 			map[st] = t;
