@@ -24,7 +24,7 @@ public class ControlAnimation : MonoBehaviour
 
     public void play(string aniName)
     {
-        // Only this overload remembers the name, so OnEnable can replay it after the object is
+        // Both overloads remember the name, so OnEnable can replay it after the object is
         // re-enabled.
         this.aniName = aniName;
         ani.Play(aniName, 0, 0);
@@ -32,6 +32,7 @@ public class ControlAnimation : MonoBehaviour
 
     public void play(string aniName, float speed)
     {
+        this.aniName = aniName;
         ani.speed = speed;
         ani.Play(aniName, 0, 0);
     }

@@ -18,15 +18,23 @@ public class TouchTests
 	[Fact]
 	public void scrollingHidesAFarLineAndShowsItAgain()
 	{
-		Play.start();
+		Play.start(Play.save(5, 3, 5));
+		Engine line = Play.line(1);
+		Animator cream = line.beltOut.iceCream.transform.Find("bottom/creamAni1(Clone)").GetComponent<Animator>();
+		// Hidden while it makes a cream, once its first sale has ended its loading.
+		for (int i = 0; i < 900 && (line.sellCount < 1 || cream.currentClip.name != "creamAni1"); i++) Player.Step();
 		Play.run("drag 360 1200 360 100 1");
 		Play.run("drag 360 1200 360 100 1");
 		Assert.True(Camera.main.transform.position.y > 16);
-		Assert.False(Play.line(2).gameObject.activeSelf);
+		Assert.False(line.gameObject.activeSelf);
 		Play.run("drag 360 100 360 1200 1");
 		Play.run("drag 360 100 360 1200 1");
 		Assert.Equal(0f, Camera.main.transform.position.y);
-		Assert.True(Play.line(2).gameObject.activeSelf);
+		Assert.True(line.gameObject.activeSelf);
+		int sold = line.sellCount;
+		Player.Run(12);
+		Assert.NotEmpty(line.beltIn.itemMachines);
+		Assert.True(line.sellCount > sold);
 	}
 
 	[Fact]

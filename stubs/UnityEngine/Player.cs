@@ -32,7 +32,7 @@ namespace UnityEngine
 			roots.Clear(); live.Clear(); starts.Clear(); coroutines.Clear(); destroyQueue.Clear(); bodies.Clear();
 			prefabs.Clear(); activeScene = ""; pendingScene = null; errors = 0;
 			Time.now = 0; Time.timeScale = 1; Time.frameCount = 0; Random.rng = new System.Random(1);
-			PlayerPrefs.DeleteAll(); Input.reset(); Physics2D.contacts.Clear();
+			PlayerPrefs.DeleteAll(); Input.reset(); Physics2D.contacts.Clear(); Animator.all.Clear(); unsent.Clear();
 			foreach (Action a in resetHooks) a();
 		}
 		public static List<Action> resetHooks = new List<Action>();
@@ -130,22 +130,38 @@ namespace UnityEngine
 			foreach (Component c in go.components.ToArray()) if (c is MonoBehaviour mb && mb.awoken && !mb.destroyed) call(mb, name, arg);
 		}
 
+		/// <summary>Objects made live (or not) whose messages are not sent yet.</summary>
+		static HashSet<GameObject> unsent = new HashSet<GameObject>();
+
+		/// <summary>As in Unity, the whole hierarchy becomes live (or not) first, then the messages go out in hierarchy order.</summary>
 		internal static void refresh(GameObject go)
+		{
+			List<GameObject> changed = new List<GameObject>();
+			collect(go, changed);
+			foreach (GameObject g in changed)
+			{
+				if (!unsent.Remove(g)) continue;
+				foreach (Component c in g.components.ToArray())
+				{
+					if (!(c is MonoBehaviour mb) || c.destroyed) continue;
+					if (g.live) activate(mb);
+					else
+					{
+						if (mb.awoken && mb.enabled) call(mb, "OnDisable");
+						stopCoroutines(mb, null);
+					}
+				}
+			}
+		}
+
+		static void collect(GameObject go, List<GameObject> changed)
 		{
 			bool now = go.activeInHierarchy && !go.prefab;
 			if (now == go.live) return;
 			go.live = now;
-			foreach (Component c in go.components.ToArray())
-			{
-				if (!(c is MonoBehaviour mb) || c.destroyed) continue;
-				if (now) activate(mb);
-				else
-				{
-					if (mb.awoken && mb.enabled) call(mb, "OnDisable");
-					stopCoroutines(mb, null);
-				}
-			}
-			foreach (Transform child in go.transform.children.ToArray()) refresh(child.gameObject);
+			// An object switched back before its messages went out needs none.
+			if (!unsent.Remove(go)) { unsent.Add(go); changed.Add(go); }
+			foreach (Transform child in go.transform.children.ToArray()) collect(child.gameObject, changed);
 		}
 
 		internal static void activate(MonoBehaviour mb)
