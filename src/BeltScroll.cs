@@ -161,7 +161,10 @@ public class BeltScroll : MonoBehaviour
 
 	public void updateEngine(int id, BeltUpType type) {
 		allEngines [id].updateUI ();
-		allEngines [id].updateMechanism (type);
+		// The one level drives speed, productivity and sale price together, as in runStart.
+		allEngines [id].updateMechanism (BeltUpType.earn);
+		allEngines [id].updateMechanism (BeltUpType.beltSpeed);
+		allEngines [id].updateMechanism (BeltUpType.productivity);
 	}
 
 	public Engine GetEngine(int id) {

@@ -113,7 +113,7 @@ public class IceCream : Mechanism {
 
     public void upGrade()
     {
-        if (engine.getInfo() == null)
+        if (!engine.isUnlock())
         {
             return;
         }

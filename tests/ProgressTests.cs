@@ -32,6 +32,7 @@ public class ProgressTests
 	{
 		Play.start(withLockedLine(2, 1, "150"));
 		Player.Run(0.6f);
+		Assert.Equal(0, Player.errors);
 		Play.at<Button>(line2 + "moneyBtn").onClick.Invoke();
 		Assert.False(Play.line(2).isUnlock());
 		Assert.Contains("not interactable", Play.run("click " + line2 + "moneyBtn"));
@@ -43,6 +44,8 @@ public class ProgressTests
 		Assert.Equal(new BigInteger(50), GameMgr.getInst().gold);
 		Assert.Equal(-2f, Play.line(2).beltIn.velocity);
 		Assert.Equal(2, GameMgr.getInst().maxUnlockEngineID);
+		Player.Run(20);
+		Assert.True(Play.line(2).sellCount > 0);
 	}
 
 	[Fact]
@@ -67,6 +70,8 @@ public class ProgressTests
 		Player.Run(0.1f);
 		Play.run("click Canvas/beltLevelUpUI/bg/upButton");
 		Assert.Equal(2, Play.line(1).getInfo().lv);
+		Assert.Equal(GameMgr.getInst().getSellPrice(1, 2), Play.line(1).sellPrice);
+		Assert.Equal(GameMgr.getInst().getProductivity(2), Play.line(1).productivity);
 		Assert.Equal(new BigInteger(95), GameMgr.getInst().gold);
 		Assert.Equal("$22", Play.at<Text>("Canvas/beltLevelUpUI/bg/goldText").text);
 		Play.line(1).getInfo().lv = 99;
@@ -82,9 +87,14 @@ public class ProgressTests
 	public void adUpgradeGivesThreeLevelsClampedAtMax()
 	{
 		Play.start(Play.save(3, 3));
-		Play.line(3).getInfo().lv = 98;
+		Engine line = Play.line(3);
 		Play.run("click BeltScroll/line(Clone)[2]/EngineUI/adsUpBtn");
-		Assert.Equal(100, Play.line(3).getInfo().lv);
+		Assert.Equal(4, line.getInfo().lv);
+		Assert.Equal(GameMgr.getInst().getBeltSpeed(4), line.beltIn.velocity);
+		Assert.Equal(GameMgr.getInst().getProductivity(4), line.productivity);
+		line.getInfo().lv = 98;
+		Play.run("click BeltScroll/line(Clone)[2]/EngineUI/adsUpBtn");
+		Assert.Equal(100, line.getInfo().lv);
 	}
 
 	[Theory]
