@@ -95,7 +95,11 @@ public class EventUI : MonoBehaviour
 	{
 		Destroy(item.gameObject);
 		GameMgr.getInst().removeBuff(item.info);
-		setBuffEffect(item.info.type, false);
+		// Another buff of the same type keeps the effect on.
+		if (!GameMgr.getInst().buffLst.Exists(b => b.type == item.info.type))
+		{
+			setBuffEffect(item.info.type, false);
+		}
 	}
 
 	private void setBuffEffect(gameEventType type, bool on)

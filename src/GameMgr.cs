@@ -321,8 +321,9 @@ public class GameMgr:MonoBehaviour
 		// needExp counts down toward zero; reaching 0 makes the level-up available.
 		needExp += num;
 		needExp = needExp<0?0:needExp;
-		// Filling the level levels up and offers 60 seconds of the top line's output as a reward.
-		if (upGradeLevel ())
+		// Filling the level levels up and offers 60 seconds of the top line's output as a reward;
+		// while another tip shows, the next sale after it closes levels up.
+		if (!GameUIMgr.getInst ().havaTip () && upGradeLevel ())
 		{
 			GameUIMgr.getInst ().openTip (TipType.lvUpTip, (state) => {}, 60);
 		}

@@ -32,6 +32,22 @@ public class EventTests
 	}
 
 	[Fact]
+	public void aBuffsEffectLastsUntilTheLastBuffOfItsTypeEnds()
+	{
+		Archive a = Play.save(1, 1, 2);
+		a.buffLst = new List<EventBuffInfo> { buff(gameEventType.virusAccelerate, 10), buff(gameEventType.virusAccelerate, 50) };
+		Play.start(a);
+		Engine line = Play.line(1);
+		Play.run("wait 12");
+		Assert.Single(GameMgr.getInst().buffLst);
+		Assert.Equal(-2f, line.beltIn.velocity);
+		Assert.Equal(-2f, line.beltOut.velocity);
+		Play.run("wait 40");
+		Assert.Empty(GameMgr.getInst().buffLst);
+		Assert.Equal(GameMgr.getInst().getBeltSpeed(2), line.beltOut.velocity);
+	}
+
+	[Fact]
 	public void onlyVirusProductivityAndGiftGiveTimedBuffs()
 	{
 		Play.start(Play.save(1, 1));

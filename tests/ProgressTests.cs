@@ -28,6 +28,25 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void levelUpWaitsUntilTheOpenTipIsTaken()
+	{
+		Archive a = Play.save(2, 1);
+		a.needExp = "100";
+		Play.start(a);
+		GameMgr g = GameMgr.getInst();
+		GameUIMgr.getInst().eventUI.showEventBar(gameEventType.mysteriousStatue);
+		Play.run("click Canvas/eventUI/eventBar");
+		g.addGold(200);
+		Assert.Equal(2, g.level);
+		Play.run("click Canvas/tipUI/tip/sureButton");
+		Assert.Equal(1, g.mysteriousStatueNum);
+		Player.Run(0.2f);
+		g.addGold(1);
+		Assert.Equal(3, g.level);
+		Assert.Contains("Level up", Play.run("screen"));
+	}
+
+	[Fact]
 	public void unlockingWithGoldChargesThePriceAndCarriesRunningBuffs()
 	{
 		Play.start(withLockedLine(2, 1, "150"));
