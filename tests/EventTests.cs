@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 using Xunit;
 
 public class EventTests
@@ -24,9 +25,12 @@ public class EventTests
 		Assert.Single(buffItems());
 		Assert.Equal(-2f, line.beltIn.velocity);
 		Assert.Equal(-2f, line.beltOut.velocity);
+		Animator huosai = line.beltIn.GetComponentInChildren<Huosai>().GetComponent<Animator>();
+		Assert.Equal("huosai_1", huosai.currentClip.name);
 		Play.run("wait 60");
 		Assert.Empty(GameMgr.getInst().buffLst);
 		Assert.Empty(buffItems());
+		Assert.Equal("huosai", huosai.currentClip.name);
 		Assert.Equal(0f, line.beltIn.velocity);
 		Assert.Equal(GameMgr.getInst().getBeltSpeed(1), line.beltOut.velocity);
 	}

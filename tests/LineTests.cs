@@ -74,14 +74,15 @@ public class LineTests
 	}
 
 	[Fact]
-	public void makeAnimationSwitchesToIdleAtItsAddedEvent()
+	public void makeMachinePlaysItsClipThenSwitchesToIdleAtItsEvents()
 	{
-		Play.start();
-		Engine line = Play.line(1);
-		Animator ani = line.beltIn.GetComponentInChildren<MyAnimationEvent>().GetComponent<Animator>();
-		ani.GetComponent<MyAnimationEvent>().addAniEvent();
-		line.playMakeAni();
+		Play.start(null, 0.3f);
+		Animator ani = Play.line(1).beltIn.GetComponentInChildren<MyAnimationEvent>().GetComponent<Animator>();
 		Assert.Equal("makeMachine_1", ani.GetCurrentAnimatorClipInfo(0)[0].clip.name);
+		Player.Run(0.5f);
+		Assert.Equal("makeMachine_1daiji", ani.GetCurrentAnimatorClipInfo(0)[0].clip.name);
+		ani.GetComponent<MyAnimationEvent>().addAniEvent();
+		ani.Play("makeMachine_1", 0, 0);
 		Player.Run(0.1f);
 		Assert.Equal("makeMachine_1daiji", ani.GetCurrentAnimatorClipInfo(0)[0].clip.name);
 	}

@@ -33,6 +33,14 @@ public class PanelTests
 	}
 
 	[Fact]
+	public void settingsButtonOpensTheSettingsPanel()
+	{
+		Play.start();
+		Assert.Equal("", Play.run("click Canvas/setBtn"));
+		Assert.True(active("Canvas/setUI(Clone)"));
+	}
+
+	[Fact]
 	public void offerOpensAtStartAndUnpaidSubscribeChangesNothing()
 	{
 		Play.start(vipSave(4, 10001));

@@ -73,11 +73,15 @@ public class ProgressTests
 		Play.start(withLockedLine(3, 2, "0"));
 		string ads = "click BeltScroll/line(Clone)[2]/EngineUI/canLock(Clone)/adsBtn";
 		Player.Run(0.6f);
+		// Lines waiting to be bought or locked show no upgrade buttons.
+		Assert.DoesNotContain("line(Clone)[2]/EngineUI/upBtnTr", Play.run("screen"));
+		Assert.DoesNotContain("line(Clone)[3]/EngineUI/upBtnTr", Play.run("screen"));
 		Play.run(ads);
 		Play.run(ads);
 		Assert.False(Play.line(3).isUnlock());
 		Play.run(ads);
 		Assert.True(Play.line(3).isUnlock());
+		Assert.Contains("line(Clone)[2]/EngineUI/upBtnTr/adsUpBtn", Play.run("screen"));
 	}
 
 	[Fact]
@@ -85,7 +89,7 @@ public class ProgressTests
 	{
 		Play.start(Play.save(2, 1));
 		GameMgr.getInst().gold = 100;
-		Play.run("click BeltScroll/line(Clone)[0]/EngineUI/beltUpBtn");
+		Play.run("click BeltScroll/line(Clone)[0]/EngineUI/upBtnTr/beltUpBtn");
 		Player.Run(0.1f);
 		Play.run("click Canvas/beltLevelUpUI/bg/upButton");
 		Assert.Equal(2, Play.line(1).getInfo().lv);
@@ -107,12 +111,12 @@ public class ProgressTests
 	{
 		Play.start(Play.save(3, 3));
 		Engine line = Play.line(3);
-		Play.run("click BeltScroll/line(Clone)[2]/EngineUI/adsUpBtn");
+		Play.run("click BeltScroll/line(Clone)[2]/EngineUI/upBtnTr/adsUpBtn");
 		Assert.Equal(4, line.getInfo().lv);
 		Assert.Equal(GameMgr.getInst().getBeltSpeed(4), line.beltIn.velocity);
 		Assert.Equal(GameMgr.getInst().getProductivity(4), line.productivity);
 		line.getInfo().lv = 98;
-		Play.run("click BeltScroll/line(Clone)[2]/EngineUI/adsUpBtn");
+		Play.run("click BeltScroll/line(Clone)[2]/EngineUI/upBtnTr/adsUpBtn");
 		Assert.Equal(100, line.getInfo().lv);
 	}
 

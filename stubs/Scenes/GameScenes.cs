@@ -1,4 +1,4 @@
-// Stand-in for the game's Unity scenes (loading, game) and prefabs, the event bar, the VIP parts and the consent panel among them: only the objects, components and inspector fields the scripts look up or bind, with blank art.
+// Stand-in for the game's Unity scenes (loading, game) and prefabs, the event bar, the VIP parts, the consent panel and the settings button among them: only the objects, components and inspector fields the scripts look up or bind, with blank art.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using PathologicalGames;
@@ -59,6 +59,7 @@ public static class GameScenes
 
 		GameObject canvas = root("Canvas");
 		GameUIMgr ui = add<GameUIMgr>(canvas);
+		button(canvas, "setBtn").onClick.AddListener(ui.openSetUI);
 		ui.tipUI = tipUI(canvas);
 		ui.eventUI = eventUI(canvas);
 		ui.beltLevelUpUI = beltLevelUpUI(canvas);
@@ -126,6 +127,9 @@ public static class GameScenes
 		Gear gear = add<Gear>(child(inGo, "gear", -2.4f, -0.4f));
 		child(gear.gameObject, "Gear_speed");
 		beltIn.mechanisms.Add(gear);
+		GameObject huosai = child(inGo, "huosai", -1.2f, 0.4f);
+		animator(huosai, 1f, "huosai", "huosai_1");
+		beltIn.mechanisms.Add(add<Huosai>(huosai));
 		GameObject grinder = child(inGo, "gearGrinder", 2.6f, 0.1f);
 		box(grinder, 0.5f, 0.6f);
 		child(grinder, "GearLeft", -0.2f, 0);
@@ -148,10 +152,10 @@ public static class GameScenes
 
 		GameObject uiGo = child(e, "EngineUI");
 		EngineUI ui = add<EngineUI>(uiGo);
-		ui.adsUpBtn = button(uiGo, "adsUpBtn", "Text", "icon");
-		ui.beltUpBtn = button(uiGo, "beltUpBtn", "Text");
 		GameObject up = child(uiGo, "upBtnTr");
 		ui.upBtnTr = up.transform;
+		ui.adsUpBtn = button(up, "adsUpBtn", "Text", "icon");
+		ui.beltUpBtn = button(up, "beltUpBtn", "Text");
 		oneUpRow(up);
 		ui.lockPre = Resources.Load<Transform>("Prefabs/UI/lock");
 		ui.canLockPre = Resources.Load<Transform>("Prefabs/UI/canLock");
@@ -227,13 +231,13 @@ public static class GameScenes
 		return name.Contains("_") ? item<BeltItemOut>(name).gameObject : item<BeltItem>(name).gameObject;
 	}
 
-	/// <summary>A line's cream animation: the making clip ends with anifinishEvent, then the idle clip.</summary>
+	/// <summary>A line's cream animation: the idle clip (the default state), then the making clip, which ends with anifinishEvent.</summary>
 	static GameObject creamAni()
 	{
 		string name = Player.pendingPath.Substring("Prefabs/Animation/".Length);
 		GameObject g = root(name);
-		Animator a = animator(g, 1f, name, name + "_daiji");
-		a.runtimeAnimatorController.animationClips[0].AddEvent(new AnimationEvent { functionName = "anifinishEvent", time = 1f });
+		Animator a = animator(g, 1f, name + "_daiji", name);
+		a.runtimeAnimatorController.animationClips[1].AddEvent(new AnimationEvent { functionName = "anifinishEvent", time = 1f });
 		add<ControlAnimation>(g);
 		return g;
 	}
@@ -241,7 +245,8 @@ public static class GameScenes
 	static GameObject makeMachine()
 	{
 		GameObject g = root("makeMachine");
-		animator(g, 0.5f, "makeMachine_1", "makeMachine_1daiji");
+		Animator a = animator(g, 0.5f, "makeMachine_1", "makeMachine_1daiji");
+		a.runtimeAnimatorController.animationClips[0].AddEvent(new AnimationEvent { functionName = "anifinishEvent", time = 0.5f });
 		add<MyAnimationEvent>(g);
 		return g;
 	}

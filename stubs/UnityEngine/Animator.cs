@@ -1,4 +1,4 @@
-// Stand-in for Unity's Animator: the playing clip advances by deltaTime x speed / length and sends each AnimationEvent it passes.
+// Stand-in for Unity's Animator: an enabled Animator plays its default state (the first clip); the playing clip advances by deltaTime x speed / length and sends each AnimationEvent it passes.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -66,7 +66,10 @@ namespace UnityEngine
 			all.RemoveAll(a => a.destroyed);
 			foreach (Animator a in all.ToArray())
 			{
-				if (a.current == null || !a.enabled || !a.gameObject.live || a.normalized >= 1f) continue;
+				if (!a.enabled || !a.gameObject.live) continue;
+				// An enabled Animator that no script has started plays its default state, the first clip.
+				if (a.current == null && a.runtimeAnimatorController.animationClips.Length > 0) a.current = a.runtimeAnimatorController.animationClips[0];
+				if (a.current == null || a.normalized >= 1f) continue;
 				AnimationClip clip = a.current;
 				float from = a.normalized * clip.length;
 				a.normalized = System.Math.Min(1f, a.normalized + Time.deltaTime * a.speed / clip.length);
