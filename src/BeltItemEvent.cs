@@ -17,14 +17,14 @@ public class BeltItemEvent : BeltItemBase
 
     public override void startEvent()
     {
-        if (eventType != gameEventType.NONE)
+        if (eventType != gameEventType.none)
         {
             GameUIMgr.getInst().eventUI.showEventBar(eventType);
         }
     }
 
     /// <summary>
-    /// The event bar is shown only for types other than NONE, and then the item returns to the belt
+    /// The event bar is shown only for types other than none, and then the item returns to the belt
     /// pool.
     /// </summary>
     public override void sell()

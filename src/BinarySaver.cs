@@ -20,7 +20,7 @@ public class BinarySaver
 
     public Archive DeserializeObject(string archiveFile)
     {
-        var stream = new FileStream(archiveFile, FileMode.Open);
+        using var stream = new FileStream(archiveFile, FileMode.Open);
         var bf = new BinaryFormatter();
         // The binder is consulted for every type the file names, before that type is used to build
         // objects.

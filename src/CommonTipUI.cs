@@ -7,6 +7,7 @@ using brameno.JCustom;
 using System;
 using WorkFlow;
 using System.Numerics;
+using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Reward pop-up. callBack receives a code: 11 first button pressed, 12 double button pressed, 0

@@ -65,9 +65,8 @@ public class ControlAnimation : MonoBehaviour
 
     public bool isPlaying()
     {
-        // This is true only when layer 0's normalized time is exactly 1, not while the clip is
-        // running.
-        return ani.GetCurrentAnimatorStateInfo(0).normalizedTime == 1f;
+        // True while layer 0's clip has not yet reached its end.
+        return ani.GetCurrentAnimatorStateInfo(0).normalizedTime < 1f;
     }
 
     public bool isPlaying(string name)

@@ -363,7 +363,8 @@ public class Engine: MonoBehaviour{
 			} else { // 冰淇淋
 				prefabName = itemOutCreamName;
 			}
-			me = MyPool.getInst().getPoolItem(prefabName + i, transform);
+			// Books have only the _0 pool; cream goods use one variant per index.
+			me = MyPool.getInst().getPoolItem(prefabName + (prefabName == itemOutName ? 0 : i), transform);
 			me.transform.position = pos + new Vector2(Random.Range(-0.22f, 0.22f), Random.Range(0, -0.3f));
 			me.transform.eulerAngles = new Vector3(0, 0, Random.Range(0, 360));
 			me.setEngine(this);

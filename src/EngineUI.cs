@@ -186,7 +186,8 @@ public class EngineUI : MonoBehaviour {
         return price;
     }
 	public void updateUI() {
-        upBtnTr.GetComponentInChildren<OneUpUI>().updateUI(info.lv);
+        if (upBtnTr.gameObject.activeSelf)
+            upBtnTr.GetComponentInChildren<OneUpUI>().updateUI(info.lv);
         updateAdsBtn();
     }
 

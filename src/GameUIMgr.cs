@@ -260,7 +260,7 @@ public class GameUIMgr : MonoBehaviour {
     {
         if (tipUI)
         {
-            tipUI.openTip(type, callBack, tipInt, "");
+            tipUI.openTip(type, callBack, tipInt, tipStr);
         }
     }
 

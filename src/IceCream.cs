@@ -92,8 +92,6 @@ public class IceCream : Mechanism {
         if (velocity != v)
         {
             velocity = v;
-            // aniSpeed and bottomSpeed are updated here, but changeSpeed pushes curAniSpeed, which
-            // stays at 0.2.
             aniSpeed = velocity * -0.3f;
             bottomSpeed = velocity * -1;
             changeSpeed();
@@ -107,7 +105,7 @@ public class IceCream : Mechanism {
     {
         foreach (var item in creamAniLst)
         {
-            item.changeSpeed(curAniSpeed);
+            item.changeSpeed(aniSpeed);
         }
     }
 

@@ -41,6 +41,7 @@ public class MaterialMachine : Mechanism {
     {
         isRun = true;
 		if (gameObject.activeInHierarchy) {
+				StopCoroutine ("createNew");
 				StartCoroutine ("createNew");
 		}
     }

@@ -68,6 +68,30 @@ public class ProgressTests
 	}
 
 	[Fact]
+	public void lockedLineScrolledAwayAndBackThenBoughtMakesAtItsOwnRate()
+	{
+		Play.start(withLockedLine(2, 1, "200"));
+		for (int i = 0; i < 4; i++) Play.run("drag 360 1200 360 100 1");
+		Assert.False(Play.line(2).gameObject.activeSelf);
+		for (int i = 0; i < 4; i++) Play.run("drag 360 100 360 1200 1");
+		Player.Run(0.6f);
+		Play.run("click " + line2 + "moneyBtn");
+		GameMgr.getInst().upGradeEngine(2, BeltUpType.earn, 19, 0);
+		Player.Run(3);
+		Assert.Equal(0, Player.errors);
+		// Raw items made in the next two seconds, counted as they land on the in-belt.
+		List<Mechanism> raw = Play.line(2).beltIn.itemMachines;
+		int made = 0;
+		for (int f = 0; f < 60; f++)
+		{
+			int before = raw.Count;
+			Player.Step();
+			made += System.Math.Max(0, raw.Count - before);
+		}
+		Assert.InRange(made, 1, 2 * Play.line(2).productivity / 60 + 1);
+	}
+
+	[Fact]
 	public void threeAdsUnlockALineFromTheThirdOn()
 	{
 		Play.start(withLockedLine(3, 2, "0"));
