@@ -24,7 +24,6 @@ public class IceCream : Mechanism {
     string ani_create;
     string ani_daiji;
     float aniSpeed = 0.2f;
-    float curAniSpeed = 0.2f;
     float bottomSpeed = 0.5f;
     float gap = 0.6f;
 
