@@ -56,8 +56,10 @@ public class EngineUI : MonoBehaviour {
             upBtnTr.gameObject.SetActive(true);
             upBtnTr.GetComponentInChildren<OneUpUI>().initUI(info.id, info.lv, BeltUpType.beltSpeed, this);
             
-            // Listeners are added, never removed, so calling initUI twice on the same panel stacks
+            // The old listeners go first, so calling initUI twice on the same panel stacks no
             // duplicate handlers.
+            adsUpBtn.onClick.RemoveAllListeners();
+            beltUpBtn.onClick.RemoveAllListeners();
             adsUpBtn.onClick.AddListener(() => {
                 PlatformHelper.getInst().GADesignEvent("LineLvUp_Click");
                 if (SDKSupervisorDemo._ins.HasVideoADS) {

@@ -37,15 +37,23 @@ public class OneUpUI : MonoBehaviour
 
     }
 
+    void OnDestroy()
+    {
+        GameMgr.getInst().beltUpBtnEvent -= receiveEvent;
+    }
+
     public void initUI(int id, int lv, BeltUpType type, EngineUI parentClass)
     {
-        // The handler is subscribed on every init and never unsubscribed.
+        // Subscribed once however often the row is initialised, and unsubscribed in OnDestroy.
+        GameMgr.getInst().beltUpBtnEvent -= receiveEvent;
         GameMgr.getInst().beltUpBtnEvent += receiveEvent;
         this.parentClass = parentClass;
         this.id = id;
         this.lv = lv;
 
         this.type = type;
+        upBtn.onClick.RemoveAllListeners();
+        upBtnMore.onClick.RemoveAllListeners();
         upBtn.onClick.AddListener(() =>
         {
             GameMgr.getInst().upGradeEngine(id, type, 1, oneUpGold);

@@ -85,5 +85,8 @@ public class LineTests
 		ani.Play("makeMachine_1", 0, 0);
 		Player.Run(0.1f);
 		Assert.Equal("makeMachine_1daiji", ani.GetCurrentAnimatorClipInfo(0)[0].clip.name);
+		// playMakeAni restarts the line's own make animator.
+		Play.line(1).playMakeAni();
+		Assert.Equal(0f, ani.GetCurrentAnimatorStateInfo(0).normalizedTime);
 	}
 }

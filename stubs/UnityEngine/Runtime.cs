@@ -95,6 +95,7 @@ namespace UnityEngine
 		public Vector2 mainTextureOffset;
 		public Material() { }
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
+		public Material(Material source) { shader = source.shader; mainTextureOffset = source.mainTextureOffset; name = source.name; }
 	}
 
 	public class Sprite : Object { }
@@ -102,6 +103,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Material material;
+		public Material sharedMaterial { get { return material; } set { material = value; } }
 	}
 
 	public class SpriteRenderer : Renderer
