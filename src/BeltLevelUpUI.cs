@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using WorkFlow;
-using System.Numerics;
 
 public class BeltLevelUpUI : BaseUI
 {

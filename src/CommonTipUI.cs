@@ -5,9 +5,6 @@ using UnityEngine.UI;
 using DG.Tweening;
 using brameno.JCustom;
 using System;
-using WorkFlow;
-using System.Numerics;
-using Vector3 = UnityEngine.Vector3;
 
 /// <summary>
 /// Reward pop-up. callBack receives a code: 11 first button pressed, 12 double button pressed, 0
