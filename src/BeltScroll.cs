@@ -78,7 +78,7 @@ public class BeltScroll : MonoBehaviour
 		List<LevelInfo> dataArr = GameDataMgr.getInst ().levelData.allData;
 		foreach (LevelInfo info in dataArr) {
 			if (info.unlockBeltID > 0) {
-				Transform item = Instantiate (engineTr) as Transform;
+				Transform item = Instantiate (engineTr);
 				item.SetParent (transform);
 				// Line n sits (n - 1) * gapH above startY, so with gapH 4 and startY -2, line 3 is
 				// at y 6.

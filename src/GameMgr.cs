@@ -473,13 +473,13 @@ public class GameMgr:MonoBehaviour
 		{
 		case BeltUpType.belt:
 			// The float result is cast to long before widening, so fractional parts are dropped.
-			num = (BigInteger)(long)(50 * Mathf.Pow (lv,2) - 50*lv + 250);
+			num = (long)(50 * Mathf.Pow (lv,2) - 50*lv + 250);
 			break;
 		case BeltUpType.productivity:
-			num = (BigInteger)(long)(25 * Mathf.Pow (lv,2) - 25*lv + 25);
+			num = (long)(25 * Mathf.Pow (lv,2) - 25*lv + 25);
 			break;
 		default:
-			num = (BigInteger)(long)(12.5 * Mathf.Pow (lv,2) - 20*lv + 12.5);
+			num = (long)(12.5 * Mathf.Pow (lv,2) - 20*lv + 12.5);
 			break;
 		}
 		if (id != 1) 
@@ -755,11 +755,11 @@ public class GameMgr:MonoBehaviour
 		// 10^(id − 2), e.g. id 3 at level 2 gives 550.
 		if (id == 1)
 		{
-			return (BigInteger)(5 + (lv-1));
+			return 5 + (lv-1);
 		}
 		else
 		{
-			return  (BigInteger)(50+ 5*(lv-1)) * new BigInteger(10).pow(id-2);
+			return  (50+ 5*(lv-1)) * new BigInteger(10).pow(id-2);
 		}
 	}
 	/// <summary>
@@ -786,9 +786,9 @@ public class GameMgr:MonoBehaviour
 			BigInteger preGold = getSellPrice (info.id, info.lv);
 			// Income is price × productivity × seconds / 240, with integer division at the end.
 			// Example: 5 × 20 × 240 / 240 = 100.
-			return preGold * (BigInteger)getProductivity(info.lv) * (BigInteger)times/240;
+			return preGold * getProductivity(info.lv) * times/240;
 		}
-		return (BigInteger)0;
+		return 0;
 	}
 
 	public void sendBeltUpBtnEvent(int id,BeltUpType type)
@@ -808,7 +808,7 @@ public class GameMgr:MonoBehaviour
 	public BigInteger getBigInteger(int num,int unitNum)
 	{
 		// Each unit step is a factor of 1000.
-		BigInteger bnum =  (BigInteger)num * new BigInteger (10).pow (unitNum*3);
+		BigInteger bnum =  num * new BigInteger (10).pow (unitNum*3);
 		return bnum;
 	}
 	/// <summary>
