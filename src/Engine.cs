@@ -274,8 +274,7 @@ public class Engine: MonoBehaviour{
 		// Lines cycle through four make animations: ids 1, 5 and 9 use makeMachine_1.
 		int actionIndex = (id - 1) % 4 + 1;
 		aniName = "makeMachine_" + actionIndex;
-		Transform get = Resources.Load<Transform>("Prefabs/Animation/" + aniName);
-		Transform tf = Instantiate (get);
+		Transform tf = Instantiate (Resources.Load<Transform>("Prefabs/Animation/" + aniName));
 		tf.SetParent (beltIn.transform, false);
 		ani = tf.GetComponent<Animator> ();
 	}

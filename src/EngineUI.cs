@@ -184,8 +184,7 @@ public class EngineUI : MonoBehaviour {
         }else{
             unlockGoldNum = 1032 * new BigInteger(10L).pow(info.id+2-3);
         }
-        string price = GameMgr.getInst().getUnitOnePointString(unlockGoldNum);
-        return price;
+        return GameMgr.getInst().getUnitOnePointString(unlockGoldNum);
     }
 	public void updateUI() {
         if (upBtnTr.gameObject.activeSelf)

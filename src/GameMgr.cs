@@ -259,8 +259,7 @@ public class GameMgr:MonoBehaviour
 		Debug.Log (">>>>>>>>>>>>>>>>>setOfflineSecond:" + offLineSecond);
 		if (offLineSecond >= 120) 
 		{
-			int count = buffLst.Count;
-			for (int i = count-1; i >= 0; i--) 
+			for (int i = buffLst.Count-1; i >= 0; i--) 
 			{
 				if (buffLst [i].type == gameEventType.ads) 
 				{
@@ -282,10 +281,9 @@ public class GameMgr:MonoBehaviour
 			// Moves the offline reference to now, so the same absence is not counted again if this
 			// is called a second time.
 			lastOffLineTime = GameDataUtils.getCurTicks ();
-			int count1 = buffLst.Count;
 			// Iterates backwards so RemoveAt does not skip elements. Every non-ads buff is
 			// dropped, and ads buffs lose the offline time and are removed once below zero.
-			for (int i = count1-1; i >= 0; i--) 
+			for (int i = buffLst.Count-1; i >= 0; i--) 
 			{
 				if (buffLst [i].type == gameEventType.ads) 
 				{
@@ -434,11 +432,9 @@ public class GameMgr:MonoBehaviour
 	/// <returns>The up level bar value.</returns>
 	public float getUpLevelBarValue()
 	{
-		float value;
 		// Both operands are truncated to whole multiples of the level's unit before dividing.
 		// Example: max 5,000,000 and remaining 2,000,000 with unit 2 gives 3/5 = 0.6.
-		value = getIntByUnit (maxExp - needExp, expUnit) * 1.0f / getIntByUnit (maxExp, expUnit);
-		return value;
+		return getIntByUnit (maxExp - needExp, expUnit) * 1.0f / getIntByUnit (maxExp, expUnit);
 	}
 
 	/// <summary>
@@ -773,8 +769,7 @@ public class GameMgr:MonoBehaviour
 		// unlocked, info ends as the first entry anyway, so only an empty dictionary yields 0.
 		List<EngineInfo> roomLst = new List<EngineInfo> (engineDic.Values);
 		EngineInfo info = null;
-		int count = roomLst.Count;
-		for (int i = count-1; i >= 0 ; i--) 
+		for (int i = roomLst.Count-1; i >= 0 ; i--) 
 		{
 			info = roomLst [i];
 			if (info.state == 2) {
@@ -808,8 +803,7 @@ public class GameMgr:MonoBehaviour
 	public BigInteger getBigInteger(int num,int unitNum)
 	{
 		// Each unit step is a factor of 1000.
-		BigInteger bnum =  num * new BigInteger (10).pow (unitNum*3);
-		return bnum;
+		return num * new BigInteger (10).pow (unitNum*3);
 	}
 	/// <summary>
 	/// 单位转换success
@@ -887,8 +881,7 @@ public class GameMgr:MonoBehaviour
 	{
 		// Truncates toward zero. IntValue keeps only the low 32 bits, so quotients beyond int
 		// range wrap.
-		int num = (bigNum/new BigInteger (10).pow (unit * 3)).IntValue ();
-		return num;
+		return (bigNum/new BigInteger (10).pow (unit * 3)).IntValue ();
 	}
 
 	public bool hasRemoveAds()

@@ -72,8 +72,7 @@ public class GameUIMgr : MonoBehaviour {
 
     public void openSecret(bool isGameStart)
     {
-        Transform set = Resources.Load<Transform>("Prefabs/UI/secretUI");
-        Transform secretClone = Instantiate(set);
+        Transform secretClone = Instantiate(Resources.Load<Transform>("Prefabs/UI/secretUI"));
         secretClone.SetParent(transform, false);
         // On close, the offline popup follows only at game start. The agreement flag is set before
         // the panel is destroyed.
@@ -98,12 +97,11 @@ public class GameUIMgr : MonoBehaviour {
 
     public void openLanguageUI(bool isStart=false)
     {
-        Transform set = Resources.Load<Transform>("Prefabs/UI/languagePanelUI");
-        Transform setClone = Instantiate(set);
-        setClone.SetParent(transform, false);
+        Transform languageClone = Instantiate(Resources.Load<Transform>("Prefabs/UI/languagePanelUI"));
+        languageClone.SetParent(transform, false);
         if (isStart)
         {
-            Destroy(setClone.gameObject);
+            Destroy(languageClone.gameObject);
         }
     }
 
@@ -249,8 +247,7 @@ public class GameUIMgr : MonoBehaviour {
         {
             return;
         }
-        Transform subscriptionUI = Resources.Load<Transform>("Prefabs/UI/EvaluatePanel");
-        evaluatePanelUIClone = Instantiate(subscriptionUI);
+        evaluatePanelUIClone = Instantiate(Resources.Load<Transform>("Prefabs/UI/EvaluatePanel"));
         evaluatePanelUIClone.SetParent(transform, false);
         // Stamping the day string limits the automatic prompt to once per day.
         GameMgr.getInst().preAutoOpenEvaluateTime = GameDataUtils.getCurDayString();
