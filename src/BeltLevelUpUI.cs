@@ -22,8 +22,8 @@ public class BeltLevelUpUI : BaseUI
     }
     void Start()
     {
-        Button btn4 = bg.Find("closeButton").GetComponent<Button>();
-        btn4.onClick.AddListener(() =>
+        Button closeBtn = bg.Find("closeButton").GetComponent<Button>();
+        closeBtn.onClick.AddListener(() =>
         {
             gameObject.SetActive(false);
         });
@@ -84,9 +84,9 @@ public class BeltLevelUpUI : BaseUI
         int toLv = lv + 1;
         BigInteger curPrice = GameMgr.getInst().getSellPrice(info.id, lv);
         //产量
-        int p1 = GameMgr.getInst().getProductivity(lv);
+        int curProductivity = GameMgr.getInst().getProductivity(lv);
         //流速
-        int p2 = (int)(GameMgr.getInst().getBeltSpeed(lv) * -100f);
+        int curBelt = (int)(GameMgr.getInst().getBeltSpeed(lv) * -100f);
 
         BigInteger outPrice = 0;
         int maxProductivity = 0;
@@ -97,8 +97,8 @@ public class BeltLevelUpUI : BaseUI
         if (toLv > maxLv)
         {
             outPrice = curPrice;
-            maxProductivity = p1;
-            maxBelt = p2;
+            maxProductivity = curProductivity;
+            maxBelt = curBelt;
         }
         else
         {//下一级
@@ -111,10 +111,10 @@ public class BeltLevelUpUI : BaseUI
         bg.Find("item0").Find("fromLvText").GetComponent<Text>().text = GameMgr.getInst().getUnitOnePointString(curPrice);
         bg.Find("item0").Find("toLvText").GetComponent<Text>().text = GameMgr.getInst().getUnitOnePointString(outPrice);
         //生产效率
-        bg.Find("item1").Find("fromLvText").GetComponent<Text>().text = p1 + "";
+        bg.Find("item1").Find("fromLvText").GetComponent<Text>().text = curProductivity + "";
         bg.Find("item1").Find("toLvText").GetComponent<Text>().text = maxProductivity + "";
         //流速
-        bg.Find("item2").Find("fromLvText").GetComponent<Text>().text = p2 + "";
+        bg.Find("item2").Find("fromLvText").GetComponent<Text>().text = curBelt + "";
         bg.Find("item2").Find("toLvText").GetComponent<Text>().text = maxBelt + "";
     }
 }

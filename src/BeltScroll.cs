@@ -197,7 +197,7 @@ public class BeltScroll : MonoBehaviour
 	private Engine curAccelerEngine  = null;
 	private float touchPosY = 0;
 
-	private Dictionary<int, Transform> touchEffectDir = new Dictionary<int, Transform>();
+	private Dictionary<int, Transform> touchEffectDic = new Dictionary<int, Transform>();
 	public void touchAccelerate(float deltaX, Vector2 touchPos) {
 		// Zero or negative deltaX ends the touch: every boosted line slows down again and all
 		// touch effects are destroyed.
@@ -217,11 +217,11 @@ public class BeltScroll : MonoBehaviour
 			accelerating = false;
 			curAccelerEngine = null;
 
-			foreach (Transform part in touchEffectDir.Values)
+			foreach (Transform part in touchEffectDic.Values)
 			{
 				Destroy(part.gameObject);
 			}
-			touchEffectDir.Clear();
+			touchEffectDic.Clear();
 		} else if (deltaX > 0 && !accelerating) {
 			touchPosY = touchPos.y;
 			foreach (Engine engine in allEngines.Values) {
@@ -253,12 +253,12 @@ public class BeltScroll : MonoBehaviour
 					}
 
 					engine.beltIn.accelerateSpeed (true, deltaX);
-					if (!touchEffectDir.ContainsKey (engine.id)) {
+					if (!touchEffectDic.ContainsKey (engine.id)) {
 						Transform tf = Instantiate (touchEffectTr);
 						tf.position = new Vector3 (touchPos.x - 0.3f, engine.transform.position.y + addPosY, 0);
-						touchEffectDir.Add (engine.id, tf);
+						touchEffectDic.Add (engine.id, tf);
 					} else {
-						touchEffectDir [engine.id].position = new Vector3 (touchPos.x - 0.3f, engine.transform.position.y + addPosY, 0);
+						touchEffectDic [engine.id].position = new Vector3 (touchPos.x - 0.3f, engine.transform.position.y + addPosY, 0);
 					}
 				}
 			} else {

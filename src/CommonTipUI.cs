@@ -325,18 +325,18 @@ public class CommonTipUI : BaseUI
             btnEarn.gameObject.SetActive(false);
             btnEarn2.gameObject.SetActive(false);
 
-            int bei = 1;
+            int multiple = 1;
             if (curTipType == TipType.offLineTip)
             {
-                bei = 3;
+                multiple = 3;
             }
             else
             {
-                bei = 2;
+                multiple = 2;
             }
 
-            btnEarnVip.Find("Text").GetComponent<Text>().text = "VIP "+ bei+"x";
-            btnEarnBgVip.Find("earnTxt").GetComponent<Text>().text = GameMgr.getInst().getUnitOnePointString(goldNum*bei);
+            btnEarnVip.Find("Text").GetComponent<Text>().text = "VIP "+ multiple+"x";
+            btnEarnBgVip.Find("earnTxt").GetComponent<Text>().text = GameMgr.getInst().getUnitOnePointString(goldNum*multiple);
         }
         else
         {

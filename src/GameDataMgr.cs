@@ -47,17 +47,17 @@ public class GameDataMgr:MonoBehaviour
 	public IEnumerator LoadGameData()
 	{
 		string szPath = ResPath.ResBaseUrl+ResPath.PlatformUrl;
-		WWW www_1 =new WWW(szPath + "language.assetbundle");
-		yield return www_1;
-		languageData =  www_1.assetBundle.mainAsset as LanguageData;
+		WWW languageWww =new WWW(szPath + "language.assetbundle");
+		yield return languageWww;
+		languageData =  languageWww.assetBundle.mainAsset as LanguageData;
 
-		WWW www_3 =new WWW(szPath + "lvupExp.assetbundle");
-		yield return www_3;
-		levelData =  www_3.assetBundle.mainAsset as LevelData;
+		WWW levelWww =new WWW(szPath + "lvupExp.assetbundle");
+		yield return levelWww;
+		levelData =  levelWww.assetBundle.mainAsset as LevelData;
 
-		WWW www_4 =new WWW(szPath + "Unit.assetbundle");
-		yield return www_4;
-		unitData =  www_4.assetBundle.mainAsset as UnitData;
+		WWW unitWww =new WWW(szPath + "Unit.assetbundle");
+		yield return unitWww;
+		unitData =  unitWww.assetBundle.mainAsset as UnitData;
 
 		SceneManager.LoadScene ("game");
 	}

@@ -767,11 +767,11 @@ public class GameMgr:MonoBehaviour
 	{
 		// Walks the dictionary's values backwards to the last engine in state 2. If none is
 		// unlocked, info ends as the first entry anyway, so only an empty dictionary yields 0.
-		List<EngineInfo> roomLst = new List<EngineInfo> (engineDic.Values);
+		List<EngineInfo> engineInfoLst = new List<EngineInfo> (engineDic.Values);
 		EngineInfo info = null;
-		for (int i = roomLst.Count-1; i >= 0 ; i--) 
+		for (int i = engineInfoLst.Count-1; i >= 0 ; i--) 
 		{
-			info = roomLst [i];
+			info = engineInfoLst [i];
 			if (info.state == 2) {
 				break;
 			}

@@ -15,9 +15,9 @@ public class LevelData : ScriptableObject
 		for (int i = 0; i < i_dtData.Rows.Count; i++) 
 		{
 			DataRow dr = i_dtData.Rows[i];
-			LevelInfo langData = new LevelInfo();
-			langData.getData(dr.ItemArray);
-			allData.Add (langData);
+			LevelInfo levelInfo = new LevelInfo();
+			levelInfo.getData(dr.ItemArray);
+			allData.Add (levelInfo);
 		}
 	}
 

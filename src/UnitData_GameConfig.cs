@@ -16,9 +16,9 @@ public class UnitData : ScriptableObject
 		for (int i = 0; i < i_dtData.Rows.Count; i++) 
 		{
 			DataRow dr = i_dtData.Rows[i];
-			UnitInfo langData = new UnitInfo();
-			langData.getData(dr.ItemArray);
-			unitAllData.Add (langData.unit);
+			UnitInfo unitInfo = new UnitInfo();
+			unitInfo.getData(dr.ItemArray);
+			unitAllData.Add (unitInfo.unit);
 		}
 	}
 
