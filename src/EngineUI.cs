@@ -113,7 +113,7 @@ public class EngineUI : MonoBehaviour {
                         PlatformHelper.getInst().faceBookEvent("{\"type\":unlock,\"line\":"+ info.id+"}");
                     }
                     BeltScroll.getInst().unlockEngine(info.id,openLv);
-                    if (info.id == 2 && GameMgr.getInst().guideIndex == 3 && GameUIMgr.getInst().guide.isGuiding())
+                    if (info.id == 2 && GameMgr.getInst().guideIndex == GuideType.Third && GameUIMgr.getInst().guide.isGuiding())
                     {
                         GameUIMgr.getInst().guide.removeGuide();
                         GameUIMgr.getInst().eventUI.startEventTime(15);
@@ -182,7 +182,7 @@ public class EngineUI : MonoBehaviour {
         {
             unlockGoldNum = 800000;
         }else{
-            unlockGoldNum = 1032 * new BigInteger(10L).pow(info.id+2-3);
+            unlockGoldNum = 1032 * new BigInteger(10L).pow(info.id-1);
         }
         return GameMgr.getInst().getUnitOnePointString(unlockGoldNum);
     }

@@ -15,7 +15,7 @@ public class EventUI : MonoBehaviour
 	{
 		eventBar.onClick.AddListener(openEventTip);
 		// EngineUI schedules the first event only during the tutorial.
-		if (GameMgr.getInst().guideIndex > 3)
+		if (GameMgr.getInst().guideIndex > GuideType.Third)
 		{
 			startEventTime(15);
 		}
